@@ -41,5 +41,10 @@ public class ExchangeGoodRecordItemCom : MonoBehaviour
 
     public void ClickShowDetail()
     {
+        GameObject gameObject = UIManager.OpenUIPrefab("PanelExchangeDetail");
+        if (gameObject != null)
+        {
+            gameObject.GetComponent<UIPanelExchangeDetail>().SetExchangeRecord(mExchangeRecord);
+        }
     }
 }

@@ -295,7 +295,7 @@ public class HttpConst
 		{
 			rank = level
 		};
-		string data = JsonMapper.ToJson(o, forceUtf8: true);
+		string data = JsonMapper.ToJson(o);
 		Dictionary<string, string> data2 = new Dictionary<string, string>
 		{
 			{

@@ -36,15 +36,15 @@ public class UserData
     }
 
     /// <summary>
-    /// Passes the level's stored score to AddTotalScore as a negative amount. Returns true only
-    /// when that stored score is above zero.
+    /// Passes the level's stored score to AddTotalScore as a negative amount and clears that
+    /// level's score. Returns true only when that stored score is above zero.
     /// </summary>
     public static bool CheckNeedRevertTotalScore(int level)
     {
         var score = GetLevelScore(level);
         if (score > 0)
         {
-            ClearLevelScore(GetCurrentLevel());
+            ClearLevelScore(level);
             AddTotalScore(-score);
             return true;
         }
@@ -87,7 +87,7 @@ public class UserData
                 // Replaces remark with a new entity that holds only the rank.
                 UserInfoEntity.GetInstance().remark = new GameInfoEntity();
                 UserInfoEntity.GetInstance().remark.rank = level;
-                string temp = JsonMapper.ToJson(UserInfoEntity.GetInstance().remark, true);
+                string temp = JsonMapper.ToJson(UserInfoEntity.GetInstance().remark);
                 UserInfoEntity.GetInstance().SaveToLocal();
                 // Only the remark JSON is sent, and the reply is ignored.
                 HttpConst.UpdateUserInfo("", "", "", "", "", "", temp, (string s, UserInfoEntity entity) => { });
@@ -523,7 +523,7 @@ public class UserData
         {
             dicRegBag.Add(_level.ToString(), true);
             // The whole set is rewritten on each open.
-            string json = JsonMapper.ToJson(dicRegBag, true);
+            string json = JsonMapper.ToJson(dicRegBag);
             PlayerPrefs.SetString("REG_BAG", json);
             MessageDispatcher.SendMessage(Events.EVENT_REDBAG_GET, 0f);
             return true;
@@ -548,7 +548,7 @@ public class UserData
         {
             // When there is no saved entry, the current set is saved so the key exists from then
             // on.
-            string json = JsonMapper.ToJson(dicRegBag, true);
+            string json = JsonMapper.ToJson(dicRegBag);
             PlayerPrefs.SetString("REG_BAG", json);
         }
 
