@@ -125,9 +125,9 @@ namespace UnityEngine
     /// <summary>The host sets the app's version, identifier and product name.</summary>
     public static class Application
     {
-        public static string version = "1.0.0";
-        public static string identifier = "com.example.money";
-        public static string productName = "Money";
+        public static string version = "";
+        public static string identifier = "";
+        public static string productName = "";
 
         public static void OpenURL(string url)
         {

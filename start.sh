@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# The start: builds, brings up the server stand-in (stubs/Server) on 127.0.0.1, then runs the game
+# (example/) reaching it through http_proxy. Typed commands come from standard input (README).
+set -e
+cd "$(dirname "$0")"
+port=${PORT:-5080}
+dotnet build example/Example.csproj -nologo -v q -clp:NoSummary >&2
+dotnet build stubs/Server/Server.csproj -nologo -v q -clp:NoSummary >&2
+dotnet stubs/Server/bin/Debug/net10.0/Server.dll --urls "http://127.0.0.1:$port" >/dev/null &
+server=$!
+trap 'kill $server' EXIT
+until (echo > "/dev/tcp/127.0.0.1/$port") 2>/dev/null; do sleep 0.2; done
+http_proxy="http://127.0.0.1:$port" no_proxy= dotnet example/bin/Debug/net10.0/Example.dll
