@@ -239,11 +239,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1}, {2})", x, y, z);
-        }
     }
 
     /// <summary>Finds the C# class of that full name and calls its static methods.</summary>
