@@ -4,8 +4,9 @@
 set -e
 cd "$(dirname "$0")"
 port=${PORT:-5080}
-dotnet build example/Example.csproj -nologo -v q -clp:NoSummary >&2
-dotnet build stubs/Server/Server.csproj -nologo -v q -clp:NoSummary >&2
+for project in example/Example.csproj stubs/Server/Server.csproj; do
+    log=$(dotnet build "$project" -nologo -v q) || { echo "$log" >&2; exit 1; }
+done
 dotnet stubs/Server/bin/Debug/net10.0/Server.dll --urls "http://127.0.0.1:$port" >/dev/null &
 server=$!
 trap 'kill $server' EXIT
