@@ -64,16 +64,15 @@ namespace Stubs.Server
             builder.WebHost.UseUrls(url);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             ServerState state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data"));
-            builder.Services.AddSingleton(state);
             WebApplication app = builder.Build();
 
             // Switch config: the list for that identifier (and game), 404 when none.
             app.MapGet("/{identifier}.bytes", (string identifier) => SwitchList(state, identifier));
             app.MapGet("/{game}/{identifier}.bytes", (string game, string identifier) => SwitchList(state, game + "/" + identifier));
 
-            // Mall: parameters in the query string (a form is read too).
-            app.MapMethods("/mall/goods/list", new[] { "GET", "POST" }, () => JsonText(new { data = state.MallGoods }));
-            app.MapMethods("/mall/order/submit", new[] { "GET", "POST" }, async (HttpContext ctx) =>
+            // Mall: parameters in the query string.
+            app.MapGet("/mall/goods/list", () => JsonText(new { data = state.MallGoods }));
+            app.MapGet("/mall/order/submit", async (HttpContext ctx) =>
             {
                 Dictionary<string, string> f = await Fields(ctx.Request);
                 lock (state)
@@ -81,7 +80,7 @@ namespace Stubs.Server
                     return JsonText(state.SubmitOrder(f));
                 }
             });
-            app.MapMethods("/mall/order/list", new[] { "GET", "POST" }, async (HttpContext ctx) =>
+            app.MapGet("/mall/order/list", async (HttpContext ctx) =>
             {
                 Dictionary<string, string> f = await Fields(ctx.Request);
                 lock (state)
@@ -138,12 +137,6 @@ namespace Stubs.Server
         {
             IServerAddressesFeature addresses = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>();
             return addresses.Addresses.First();
-        }
-
-        /// <summary>The in-memory state of an app (users, orders; its Now can be moved by tests).</summary>
-        public static ServerState State(WebApplication app)
-        {
-            return app.Services.GetRequiredService<ServerState>();
         }
 
         private static IResult SwitchList(ServerState state, string key)

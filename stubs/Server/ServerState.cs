@@ -113,8 +113,10 @@ namespace Stubs.Server
         internal List<GoodEntity> Goods = new List<GoodEntity>();
         internal Dictionary<string, List<SwitchEntry>> Switches = new Dictionary<string, List<SwitchEntry>>();
 
-        /// <summary>The server's clock; tests may replace it (sign days, times).</summary>
-        public Func<DateTime> Now = () => DateTime.Now;
+        private static DateTime Now()
+        {
+            return DateTime.Now;
+        }
 
         private readonly Dictionary<string, Account> byCode = new Dictionary<string, Account>();
         private readonly Dictionary<string, Account> byToken = new Dictionary<string, Account>();
