@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # The start: builds, brings up the server stand-in (stubs/Server) on 127.0.0.1, then runs the game
-# (example/) reaching it through http_proxy. Typed commands come from standard input (README).
+# (example/) reaching it through http_proxy and https_proxy, trusting the certificate that the stand-in
+# writes at its start (SSL_CERT_FILE). Typed commands come from standard input (README).
 set -e
 cd "$(dirname "$0")"
 port=${PORT:-5080}
@@ -11,4 +12,5 @@ dotnet stubs/Server/bin/Debug/net10.0/Server.dll --urls "http://127.0.0.1:$port"
 server=$!
 trap 'kill $server' EXIT
 until (echo > "/dev/tcp/127.0.0.1/$port") 2>/dev/null; do sleep 0.2; done
-http_proxy="http://127.0.0.1:$port" no_proxy= dotnet example/bin/Debug/net10.0/Example.dll
+http_proxy="http://127.0.0.1:$port" https_proxy="http://127.0.0.1:$port" no_proxy= \
+    SSL_CERT_FILE=stubs/Server/bin/Debug/net10.0/server.pem dotnet example/bin/Debug/net10.0/Example.dll

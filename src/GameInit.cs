@@ -15,10 +15,10 @@ public class GameInit : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		string text = "http://switch-config.example/" + Application.identifier + ".bytes";
+		string text = "https://switch-config.example/" + Application.identifier + ".bytes";
 		if (!string.IsNullOrEmpty(GameNameEng.Trim()))
 		{
-			text = string.Format("http://switch-config.example/{0}/{1}.bytes", (object)GameNameEng, (object)Application.identifier);
+			text = string.Format("https://switch-config.example/{0}/{1}.bytes", (object)GameNameEng, (object)Application.identifier);
 		}
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
 		string text2 = MyUtility.TimestampNow() + SystemInfo.deviceUniqueIdentifier;
@@ -36,15 +36,13 @@ public class GameInit : MonoBehaviour
 					AdwSwitchListEntity.GetInstance().Init();
 					Debug.LogError("获取文件错误");
 				}
-				MessageDispatcher.SendMessage(Events.INIT_OK);
 			}
 			catch (Exception)
 			{
 				AdwSwitchListEntity.GetInstance().Init();
-				MessageDispatcher.SendMessage(Events.INIT_OK);
 				Debug.LogError("解析错误");
-				throw;
 			}
+			MessageDispatcher.SendMessage(Events.INIT_OK);
 		});
 	}
 

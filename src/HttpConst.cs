@@ -7,11 +7,11 @@ public class HttpConst
 {
 	public const string SALT = "SALT_PLACEHOLDER";
 
-	public const string URL_ROOT = "http://api.example/v1";
+	public const string URL_ROOT = "https://api.example/v1";
 
-	public const string URL_ROOT_V2 = "http://api.example/v2";
+	public const string URL_ROOT_V2 = "https://api.example/v2";
 
-	public const string URL_ROOT_V3 = "http://api.example/v3";
+	public const string URL_ROOT_V3 = "https://api.example/v3";
 
 	public const string WX_LOGIN = "/user/login/";
 
@@ -56,7 +56,7 @@ public class HttpConst
 				code
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/user/login/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/user/login/", data, delegate(string ret, string result)
 		{
 			Debug.Log("OnWxLoginResult ret:" + ret);
 			if (ret.Equals(""))
@@ -131,7 +131,7 @@ public class HttpConst
 				remark
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/user/update_user/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/user/update_user/", data, delegate(string ret, string result)
 		{
 			Debug.Log("OnWxLoginResult ret:" + ret);
 			if (ret.Equals(""))
@@ -163,7 +163,7 @@ public class HttpConst
 				taskCode
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/user/query_user_task/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/user/query_user_task/", data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -185,12 +185,12 @@ public class HttpConst
 
 	public static void QueryBalanceV1(Action<string, string> action)
 	{
-		QueryBalance("http://api.example/v1/balance/query_balance/", action);
+		QueryBalance("https://api.example/v1/balance/query_balance/", action);
 	}
 
 	public static void QueryBalanceV3(Action<string, string> action)
 	{
-		QueryBalance("http://api.example/v3/balance/query_balance/", action);
+		QueryBalance("https://api.example/v3/balance/query_balance/", action);
 	}
 
 	public static void QueryBalance(string url, Action<string, string> action)
@@ -281,12 +281,12 @@ public class HttpConst
 
 	public static void AddBalanceV1(string taskCode, int pointSum, int cashAmount, Action<string, AddBalanceEntity> action)
 	{
-		AddBalance("http://api.example/v1/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
+		AddBalance("https://api.example/v1/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
 	}
 
 	public static void AddBalanceV2(string taskCode, int pointSum, int cashAmount, Action<string, AddBalanceEntity> action)
 	{
-		AddBalance("http://api.example/v2/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
+		AddBalance("https://api.example/v2/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
 	}
 
 	public static void QueryAward(string taskCode, Action<string, TaskAwardEntity> action, int level)
@@ -307,7 +307,7 @@ public class HttpConst
 				data
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/balance/query_award/", data2, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/balance/query_award/", data2, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -329,7 +329,7 @@ public class HttpConst
 
 	public static void QuerySignToday(Action<string, SignInfoEntity> action)
 	{
-		MyHttpClient.PostWithHeaders("http://api.example/v1/sign/query_sign/", null, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/sign/query_sign/", null, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -351,7 +351,7 @@ public class HttpConst
 
 	public static void SignToday(Action<string, SignInfoEntity> action)
 	{
-		MyHttpClient.PostWithHeaders("http://api.example/v1/sign/update_sign/", null, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/sign/update_sign/", null, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -395,12 +395,12 @@ public class HttpConst
 
 	public static void QueryWithDrawV1(Action<string, QueryWithDrawEntity> action)
 	{
-		QueryWithDraw("http://api.example/v1/balance/query_withdraw_data/", action);
+		QueryWithDraw("https://api.example/v1/balance/query_withdraw_data/", action);
 	}
 
 	public static void QueryWithDrawV2(Action<string, QueryWithDrawEntityCrazyLanvenex> action)
 	{
-		MyHttpClient.PostWithHeaders("http://api.example/v2/balance/query_withdraw_data/", null, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v2/balance/query_withdraw_data/", null, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -459,12 +459,12 @@ public class HttpConst
 
 	public static void AddCashTrans(string taskCode, int cash, Action<string, CashTransEntity> action, Action<RespBase> errorInfo = null)
 	{
-		AddCashTrans("http://api.example/v1/balance/add_cash_trans_v2/", taskCode, cash, action, errorInfo);
+		AddCashTrans("https://api.example/v1/balance/add_cash_trans_v2/", taskCode, cash, action, errorInfo);
 	}
 
 	public static void AddCashTransV3(string taskCode, int cash, Action<string, CashTransEntity> action, Action<RespBase> errorInfo = null)
 	{
-		AddCashTrans("http://api.example/v3/balance/add_cash_trans/", taskCode, cash, action, errorInfo);
+		AddCashTrans("https://api.example/v3/balance/add_cash_trans/", taskCode, cash, action, errorInfo);
 	}
 
 	public static void QueryWithDrawTrans(int startIndex, Action<string, List<WithDrawRecordEntity>> action)
@@ -476,7 +476,7 @@ public class HttpConst
 				startIndex.ToString()
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/balance/query_withdraw_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/balance/query_withdraw_trans/", data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -505,7 +505,7 @@ public class HttpConst
 				startIndex.ToString()
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/balance/query_cash_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/balance/query_cash_trans/", data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -534,7 +534,7 @@ public class HttpConst
 				startIndex.ToString()
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/good/query_good/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/good/query_good/", data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -579,7 +579,7 @@ public class HttpConst
 				address
 			}
 		};
-		MyHttpClient.PostWithHeaders("http://api.example/v1/trans/add_good_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/trans/add_good_trans/", data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -602,7 +602,7 @@ public class HttpConst
 	public static void QueryTransGood(Action<string, QueryGoodTransEntity> action)
 	{
 		Dictionary<string, string> data = new Dictionary<string, string>();
-		MyHttpClient.PostWithHeaders("http://api.example/v1/trans/query_good_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders("https://api.example/v1/trans/query_good_trans/", data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using UnityEngine;
 
@@ -9,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class MyHttpClient
 {
-    private static readonly HttpClient client = new HttpClient();
+    private static HttpClient client = new HttpClient();
 
     public static void Get(string url, Dictionary<string, object> param, Action<string, string> callback)
     {
@@ -23,6 +24,13 @@ public class MyHttpClient
             url += (url.Contains("?") ? "&" : "?") + string.Join("&", pairs);
         }
         Send(new HttpRequestMessage(HttpMethod.Get, url), callback);
+    }
+
+    public static void Post(string url, Dictionary<string, object> param, Action<string, string> callback)
+    {
+        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
+        request.Content = new FormUrlEncodedContent(param.ToDictionary(pair => pair.Key, pair => pair.Value.ToString()));
+        Send(request, callback);
     }
 
     public static void PostWithHeaders(string url, Dictionary<string, string> fields, Action<string, string> callback)

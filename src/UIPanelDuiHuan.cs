@@ -12,7 +12,7 @@ public class UIPanelDuiHuan : UIPanelBase
     // Start is called before the first frame update
     void Start()
     {
-        MyHttpClient.Get("http://api.mall.example/mall/goods/list",null,(ret, response) =>
+        MyHttpClient.Get("https://api.mall.example/mall/goods/list",null,(ret, response) =>
         {
             ShopProductList._instance = LitJson.JsonMapper.ToObject<ShopProductList>(response);
             CreateAllItem();

@@ -130,24 +130,28 @@ public class UIPanelDuiHuanDetail : UIPanelBase
         {
             if (act==UIMessage.OK)
             {
-                string url = "http://api.mall.example/mall/order/submit";
+                string url = "https://api.mall.example/mall/order/submit";
                 Dictionary<string, object> param = new Dictionary<string, object>();
                 param.Add("userId",SystemInfo.deviceUniqueIdentifier.Replace("-",""));
                 param.Add("productId",mShopItem.id.ToString());
                 param.Add("name",UserData.GetName());
                 param.Add("phone",UserData.GetPhone());
                 param.Add("address",UserData.GetAddress());
-                MyHttpClient.Get(url,param,(ret,response)=>
+                MyHttpClient.Post(url,param,(ret,response)=>
                 {
                     SubmitExchangeGoodsResp resp = LitJson.JsonMapper.ToObject<SubmitExchangeGoodsResp>(response);
 
                     Debug.Log("response:" + response);
                     Debug.Log(resp);
 
-                    if (resp.flag && resp.code==0)
+                    if (resp != null && resp.flag && resp.code==0)
                     {
                         UserData.RemoveTotalScore(mShopItem.price);
                         UIMessage.ShowMiddle("提示", "恭喜提交成功.\n可在兑换列表查询兑换进度",null,false,300,"确定");
+                    }
+                    else
+                    {
+                        UIHintMessage.Show("提交失败", 1.2f);
                     }
 
                     if (CanDuiHuan())

@@ -30,12 +30,16 @@ public class UIPanelDuiHuanResult : UIPanelBase
     {
         textHint.gameObject.SetActive(true);
 
-        string url = "http://api.mall.example/mall/order/list";
+        string url = "https://api.mall.example/mall/order/list";
         Dictionary<string, object> param = new Dictionary<string, object>();
         param.Add("userId", UserData.GetUserID());
-        param.Add("ts", new System.DateTime());
+        param.Add("ts", System.DateTime.Now);
         MyHttpClient.Get(url, param, (ret, response) =>
         {
+            if (!ret.Equals(""))
+            {
+                return;
+            }
             mGetExchangeRecordsResp = LitJson.JsonMapper.ToObject<GetExchangeRecordsResp>(response);
             if (mGetExchangeRecordsResp.data.Count > 0)
             {

@@ -9,6 +9,7 @@ public class UIPanelPrivacy : MonoBehaviour
     public Text textContent;
     public Image imageQRCode;
     public Button btnQR;
+    private Sprite mQRSprite;
     // Start is called before the first frame update
     void Start()
     {
@@ -99,10 +100,16 @@ public class UIPanelPrivacy : MonoBehaviour
         var resp = LitJson.JsonMapper.ToObject(response);
         var base64 = (string)resp["base64"];
         byte[] bytes = Base64.Decode(base64);
+        if (mQRSprite != null)
+        {
+            Destroy(mQRSprite.texture);
+            Destroy(mQRSprite);
+        }
         Texture2D texture = new Texture2D(1, 1);
         texture.LoadImage(bytes);
         Sprite sp = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         imageQRCode.sprite = sp;
+        mQRSprite = sp;
         imageQRCode.gameObject.SetActive(true);
         imageQRCode.gameObject.transform.parent.gameObject.SetActive(true);
     }

@@ -68,6 +68,7 @@ public class ExchangeTests : GameTest
         detail.ClickDuiHuan();
         Panel<UIMessage>("PanelMessage").ClickOK();
         Player.RunFrame();
+        Assert.Contains("request url:https://api.mall.example/mall/order/submit" + System.Environment.NewLine, Log);
         Assert.Equal(500, UserData.GetTotalScore());
         Assert.StartsWith("恭喜提交成功", Panel<UIMessage>("PanelMessage").textContent.text);
     }

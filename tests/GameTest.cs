@@ -1,11 +1,13 @@
 // Test helper: each test gets the server stand-in (started once, in-process, on a free loopback
-// port, reached through HttpClient.DefaultProxy), fresh PlayerPrefs, fresh singletons, the example's
+// port, reached through HttpClient.DefaultProxy, its certificate trusted by the game's HTTP client),
+// fresh PlayerPrefs, fresh singletons, the example's
 // scene and the log that the game prints.
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using Microsoft.AspNetCore.Builder;
 using Stubs.Server;
 using UnityEngine;
@@ -24,7 +26,11 @@ public abstract class GameTest : IDisposable
         if (server == null)
         {
             server = ServerStub.Start("http://127.0.0.1:0");
-            HttpClient.DefaultProxy = new WebProxy(ServerStub.BaseUrl(server));
+            HttpClient.DefaultProxy = new WebProxy("127.0.0.1", new Uri(ServerStub.BaseUrl(server)).Port);
+            SocketsHttpHandler handler = new SocketsHttpHandler();
+            handler.SslOptions.CertificateChainPolicy = new X509ChainPolicy { TrustMode = X509ChainTrustMode.CustomRootTrust };
+            handler.SslOptions.CertificateChainPolicy.CustomTrustStore.Add(ServerStub.Certificate);
+            SetStatic(typeof(MyHttpClient), "client", new HttpClient(handler));
         }
         Console.SetOut(log);
         Player.Reset();

@@ -26,6 +26,7 @@ public class HttpConstTests : GameTest
         UserInfoEntity a = LogIn(code);
         UserInfoEntity b = LogIn(code);
         Assert.Equal(a.userId, b.userId);
+        Assert.Contains("request url:https://api.example/v1/user/login/", Log);
         Assert.Contains(b.token, PlayerPrefs.GetString("USER_INFO"));
         UserInfoEntity c = null;
         HttpConst.UpdateUserInfo("1", "P", "", "", "", "138", "{\"rank\":7}", (s, e) => c = e);

@@ -1,17 +1,25 @@
 // Stand-in for the game's servers (game API api.example v1/v2/v3, mall api.mall.example, switch
 // config switch-config.example, images): an ASP.NET Core minimal API on loopback. The game reaches
-// it through http_proxy (or HttpClient.DefaultProxy in tests), so it answers by path and ignores
-// the host. State lives in memory, one ServerState per app; goods and switch lists come from the
-// JSON files in data/ beside it. Game API logic is in ServerState.cs.
+// it through http_proxy and https_proxy (or HttpClient.DefaultProxy in tests), so it answers by path
+// and ignores the host; an https request comes as CONNECT, then TLS with Certificate, made at the
+// start for the game's hosts (the start hands it to the game through SSL_CERT_FILE). State lives in
+// memory, one ServerState per app; goods and switch lists come from the JSON files in data/ beside
+// it. Game API logic is in ServerState.cs.
 using System;
+using System.Buffers;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Pipelines;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Connections;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
@@ -24,6 +32,9 @@ namespace Stubs.Server
     public static class ServerStub
     {
         public const string DefaultUrl = "http://127.0.0.1:5080";
+
+        /// <summary>The self-signed certificate that the https hosts answer with.</summary>
+        public static readonly X509Certificate2 Certificate = MakeCertificate("api.example", "api.mall.example", "switch-config.example");
 
         // Names as declared (the JSON names), Chinese text unescaped.
         public static readonly JsonSerializerOptions Json = new JsonSerializerOptions
@@ -62,6 +73,14 @@ namespace Stubs.Server
                 ContentRootPath = AppContext.BaseDirectory,
             });
             builder.WebHost.UseUrls(url);
+            builder.WebHost.ConfigureKestrel(options => options.ConfigureEndpointDefaults(listen =>
+            {
+                // After a CONNECT, TLS; any other request goes on as plain http.
+                ConnectionDelegate plain = null;
+                listen.Use(next => async connection => await (await AcceptConnect(connection) ? next : plain)(connection));
+                listen.UseHttps(Certificate);
+                listen.Use(next => plain = next);
+            }));
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             ServerState state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data"));
             WebApplication app = builder.Build();
@@ -70,9 +89,9 @@ namespace Stubs.Server
             app.MapGet("/{identifier}.bytes", (string identifier) => SwitchList(state, identifier));
             app.MapGet("/{game}/{identifier}.bytes", (string game, string identifier) => SwitchList(state, game + "/" + identifier));
 
-            // Mall: parameters in the query string.
+            // Mall: parameters in the query string, an order's in a form.
             app.MapGet("/mall/goods/list", () => JsonText(new { data = state.MallGoods }));
-            app.MapGet("/mall/order/submit", async (HttpContext ctx) =>
+            app.MapPost("/mall/order/submit", async (HttpContext ctx) =>
             {
                 Dictionary<string, string> f = await Fields(ctx.Request);
                 lock (state)
@@ -139,6 +158,46 @@ namespace Stubs.Server
             return addresses.Addresses.First();
         }
 
+        // Answers and consumes a proxy client's "CONNECT host:443" head; false for any other request.
+        private static async Task<bool> AcceptConnect(ConnectionContext connection)
+        {
+            PipeReader input = connection.Transport.Input;
+            while (true)
+            {
+                ReadResult read = await input.ReadAsync();
+                string head = Encoding.ASCII.GetString(read.Buffer.ToArray());
+                bool connect = head.StartsWith("CONNECT ", StringComparison.Ordinal);
+                int end = head.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                if (read.IsCompleted || (head.Length >= 8 && !connect))
+                {
+                    input.AdvanceTo(read.Buffer.Start);
+                    return false;
+                }
+                if (connect && end >= 0)
+                {
+                    input.AdvanceTo(read.Buffer.GetPosition(end + 4));
+                    await connection.Transport.Output.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+                    return true;
+                }
+                input.AdvanceTo(read.Buffer.Start, read.Buffer.End);
+            }
+        }
+
+        private static X509Certificate2 MakeCertificate(params string[] hosts)
+        {
+            using (RSA key = RSA.Create(2048))
+            {
+                CertificateRequest request = new CertificateRequest("CN=" + hosts[0], key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+                foreach (string host in hosts)
+                {
+                    names.AddDnsName(host);
+                }
+                request.CertificateExtensions.Add(names.Build());
+                return request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
+            }
+        }
+
         private static IResult SwitchList(ServerState state, string key)
         {
             List<SwitchEntry> list;
@@ -191,6 +250,7 @@ namespace Stubs.Server
                 url = args[i + 1];
             }
             WebApplication app = ServerStub.Build(args, url);
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "server.pem"), ServerStub.Certificate.ExportCertificatePem());
             Console.WriteLine("Server stand-in on " + url);
             app.Run();
         }

@@ -78,7 +78,12 @@ namespace UnityEngine
                 Detach(go);
                 return;
             }
-            Component component = (Component)obj;
+            Component component = obj as Component;
+            if (component == null)
+            {
+                obj.destroyed = true; // an asset: a texture or sprite
+                return;
+            }
             if (component is Transform)
                 throw new InvalidOperationException("Destroying the transform component is not allowed.");
             TeardownComponent(component);
