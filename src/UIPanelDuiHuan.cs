@@ -14,6 +14,10 @@ public class UIPanelDuiHuan : UIPanelBase
     {
         MyHttpClient.Get("https://api.mall.example/mall/goods/list",null,(ret, response) =>
         {
+            if (!ret.Equals(""))
+            {
+                return;
+            }
             ShopProductList._instance = LitJson.JsonMapper.ToObject<ShopProductList>(response);
             CreateAllItem();
         });
