@@ -1,7 +1,6 @@
 // Test helper: each test gets the server stand-in (started once, in-process, on a free loopback
 // port, reached through HttpClient.DefaultProxy, its certificate trusted by the game's HTTP client),
-// fresh PlayerPrefs, fresh singletons, the example's
-// scene and the log that the game prints.
+// fresh PlayerPrefs, fresh singletons, the example's scene and the log that the game prints.
 using System;
 using System.IO;
 using System.Net;
