@@ -56,7 +56,7 @@ public class HttpConst
 				code
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/user/login/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + WX_LOGIN, data, delegate(string ret, string result)
 		{
 			Debug.Log("OnWxLoginResult ret:" + ret);
 			if (ret.Equals(""))
@@ -131,7 +131,7 @@ public class HttpConst
 				remark
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/user/update_user/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + UPDATE_INFO, data, delegate(string ret, string result)
 		{
 			Debug.Log("OnWxLoginResult ret:" + ret);
 			if (ret.Equals(""))
@@ -163,7 +163,7 @@ public class HttpConst
 				taskCode
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/user/query_user_task/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_USER_TASK, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -185,12 +185,12 @@ public class HttpConst
 
 	public static void QueryBalanceV1(Action<string, string> action)
 	{
-		QueryBalance("https://api.example/v1/balance/query_balance/", action);
+		QueryBalance(URL_ROOT + QUERY_BALANCE, action);
 	}
 
 	public static void QueryBalanceV3(Action<string, string> action)
 	{
-		QueryBalance("https://api.example/v3/balance/query_balance/", action);
+		QueryBalance(URL_ROOT_V3 + QUERY_BALANCE, action);
 	}
 
 	public static void QueryBalance(string url, Action<string, string> action)
@@ -281,12 +281,12 @@ public class HttpConst
 
 	public static void AddBalanceV1(string taskCode, int pointSum, int cashAmount, Action<string, AddBalanceEntity> action)
 	{
-		AddBalance("https://api.example/v1/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
+		AddBalance(URL_ROOT + ADD_BALANCE, taskCode, pointSum, cashAmount, action);
 	}
 
 	public static void AddBalanceV2(string taskCode, int pointSum, int cashAmount, Action<string, AddBalanceEntity> action)
 	{
-		AddBalance("https://api.example/v2/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
+		AddBalance(URL_ROOT_V2 + ADD_BALANCE, taskCode, pointSum, cashAmount, action);
 	}
 
 	public static void QueryAward(string taskCode, Action<string, TaskAwardEntity> action, int level)
@@ -307,7 +307,7 @@ public class HttpConst
 				data
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/balance/query_award/", data2, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_AWARD, data2, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -329,7 +329,7 @@ public class HttpConst
 
 	public static void QuerySignToday(Action<string, SignInfoEntity> action)
 	{
-		MyHttpClient.PostWithHeaders("https://api.example/v1/sign/query_sign/", null, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_SIGN, null, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -351,7 +351,7 @@ public class HttpConst
 
 	public static void SignToday(Action<string, SignInfoEntity> action)
 	{
-		MyHttpClient.PostWithHeaders("https://api.example/v1/sign/update_sign/", null, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + UPDATE_SIGN, null, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -395,12 +395,12 @@ public class HttpConst
 
 	public static void QueryWithDrawV1(Action<string, QueryWithDrawEntity> action)
 	{
-		QueryWithDraw("https://api.example/v1/balance/query_withdraw_data/", action);
+		QueryWithDraw(URL_ROOT + QUERY_WITH_DRAW, action);
 	}
 
 	public static void QueryWithDrawV2(Action<string, QueryWithDrawEntityCrazyLanvenex> action)
 	{
-		MyHttpClient.PostWithHeaders("https://api.example/v2/balance/query_withdraw_data/", null, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT_V2 + QUERY_WITH_DRAW, null, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -459,12 +459,12 @@ public class HttpConst
 
 	public static void AddCashTrans(string taskCode, int cash, Action<string, CashTransEntity> action, Action<RespBase> errorInfo = null)
 	{
-		AddCashTrans("https://api.example/v1/balance/add_cash_trans_v2/", taskCode, cash, action, errorInfo);
+		AddCashTrans(URL_ROOT + ADD_CASH_TRANS_V2, taskCode, cash, action, errorInfo);
 	}
 
 	public static void AddCashTransV3(string taskCode, int cash, Action<string, CashTransEntity> action, Action<RespBase> errorInfo = null)
 	{
-		AddCashTrans("https://api.example/v3/balance/add_cash_trans/", taskCode, cash, action, errorInfo);
+		AddCashTrans(URL_ROOT_V3 + ADD_CASH_TRANS, taskCode, cash, action, errorInfo);
 	}
 
 	public static void QueryWithDrawTrans(int startIndex, Action<string, List<WithDrawRecordEntity>> action)
@@ -476,7 +476,7 @@ public class HttpConst
 				startIndex.ToString()
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/balance/query_withdraw_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_WITH_DRAW_TRANS, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -505,7 +505,7 @@ public class HttpConst
 				startIndex.ToString()
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/balance/query_cash_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_CASH_TRANS, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -534,7 +534,7 @@ public class HttpConst
 				startIndex.ToString()
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/good/query_good/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_GOOD, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -579,7 +579,7 @@ public class HttpConst
 				address
 			}
 		};
-		MyHttpClient.PostWithHeaders("https://api.example/v1/trans/add_good_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + ADD_GOOD_TRANS, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
@@ -602,7 +602,7 @@ public class HttpConst
 	public static void QueryTransGood(Action<string, QueryGoodTransEntity> action)
 	{
 		Dictionary<string, string> data = new Dictionary<string, string>();
-		MyHttpClient.PostWithHeaders("https://api.example/v1/trans/query_good_trans/", data, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_GOOD_TRANS, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
