@@ -64,11 +64,11 @@ public class HttpConst
 				RespUserInfo respUserInfo = JsonMapper.ToObject<RespUserInfo>(result);
 				if (respUserInfo.isCorrect())
 				{
-					UserInfoEntity data2 = respUserInfo.data;
-					data2.SaveToLocal();
+					UserInfoEntity userInfoEntity = respUserInfo.data;
+					userInfoEntity.SaveToLocal();
 					if (action != null)
 					{
-						action(ret, data2);
+						action(ret, userInfoEntity);
 					}
 				}
 				else
@@ -81,16 +81,16 @@ public class HttpConst
 
 	public static void LoginDebug(Action<string, UserInfoEntity> action)
 	{
-		string text = "{\n\t\"userId\": \"13\",\n\t\"sex\": 1,\n\t\"province\": \"\",\n\t\"city\": \"\",\n\t\"nickName\": \"TestUser\",\n\t\"county\": null,\n\t\"headUrl\": \"http://api.example/img/202001/13/903edf78355d11eabf0100163e054ea3.jpg\",\n\t\"alipayId\": null,\n\t\"createTime\": \"2020-01-13 01:04:15\",\n\t\"updateTime\": \"2020-01-14 10:40:25\",\n\t\"phoneNum\": null,\n\t\"token\": \"TOKEN_PLACEHOLDER\",\n\t\"userType\": 1,\n\t\"status\": \"0\",\n\t\"cashBalance\": 188,\n\t\"pointBalance\": 1160,\n\t\"signSerialDay\": 1,\n\t\"openId\": \"OPEN_ID_PLACEHOLDER\",\n\t\"unionId\": \"UNION_ID_PLACEHOLDER\",\n\t\"remark\": {\n\t\t\"rank\": 1\n\t}\n}";
+		string userJson = "{\n\t\"userId\": \"13\",\n\t\"sex\": 1,\n\t\"province\": \"\",\n\t\"city\": \"\",\n\t\"nickName\": \"TestUser\",\n\t\"county\": null,\n\t\"headUrl\": \"http://api.example/img/202001/13/903edf78355d11eabf0100163e054ea3.jpg\",\n\t\"alipayId\": null,\n\t\"createTime\": \"2020-01-13 01:04:15\",\n\t\"updateTime\": \"2020-01-14 10:40:25\",\n\t\"phoneNum\": null,\n\t\"token\": \"TOKEN_PLACEHOLDER\",\n\t\"userType\": 1,\n\t\"status\": \"0\",\n\t\"cashBalance\": 188,\n\t\"pointBalance\": 1160,\n\t\"signSerialDay\": 1,\n\t\"openId\": \"OPEN_ID_PLACEHOLDER\",\n\t\"unionId\": \"UNION_ID_PLACEHOLDER\",\n\t\"remark\": {\n\t\t\"rank\": 1\n\t}\n}";
 		if (SettingsData.IsProductionLanvenexCrazy())
 		{
-			text = "{\n\t\"userId\": \"3\",\n\t\"sex\": 1,\n\t\"province\": \"\",\n\t\"city\": \"\",\n\t\"nickName\": \"TestUser\",\n\t\"county\": null,\n\t\"headUrl\": \"http://203.0.113.10:8011/img/202004/22/e7d1394a847f11ea82c852540062a3c1.jpg\",\n\t\"alipayId\": null,\n\t\"createTime\": \"2020-04-22 17:59:07\",\n\t\"updateTime\": \"2020-04-23 22:45:41\",\n\t\"phoneNum\": null,\n\t\"token\": \"TOKEN_PLACEHOLDER\",\n\t\"userType\": 0,\n\t\"status\": \"0\",\n\t\"cashBalance\": 0,\n\t\"pointBalance\": 8300,\n\t\"signSerialDay\": 0,\n\t\"openId\": \"OPEN_ID_PLACEHOLDER\",\n\t\"unionId\": \"UNION_ID_PLACEHOLDER\",\n\t\"remark\": {\n\t\t\"rank\": 6\n\t}\n}";
+			userJson = "{\n\t\"userId\": \"3\",\n\t\"sex\": 1,\n\t\"province\": \"\",\n\t\"city\": \"\",\n\t\"nickName\": \"TestUser\",\n\t\"county\": null,\n\t\"headUrl\": \"http://203.0.113.10:8011/img/202004/22/e7d1394a847f11ea82c852540062a3c1.jpg\",\n\t\"alipayId\": null,\n\t\"createTime\": \"2020-04-22 17:59:07\",\n\t\"updateTime\": \"2020-04-23 22:45:41\",\n\t\"phoneNum\": null,\n\t\"token\": \"TOKEN_PLACEHOLDER\",\n\t\"userType\": 0,\n\t\"status\": \"0\",\n\t\"cashBalance\": 0,\n\t\"pointBalance\": 8300,\n\t\"signSerialDay\": 0,\n\t\"openId\": \"OPEN_ID_PLACEHOLDER\",\n\t\"unionId\": \"UNION_ID_PLACEHOLDER\",\n\t\"remark\": {\n\t\t\"rank\": 6\n\t}\n}";
 		}
-		UserInfoEntity userInfoEntity = JsonMapper.ToObject<UserInfoEntity>(text);
+		UserInfoEntity userInfoEntity = JsonMapper.ToObject<UserInfoEntity>(userJson);
 		userInfoEntity.SaveToLocal();
 		Login("", delegate(string s, UserInfoEntity entity)
 		{
-			JsonMapper.ToObject<UserInfoEntity>(text).SaveToLocal();
+			JsonMapper.ToObject<UserInfoEntity>(userJson).SaveToLocal();
 			if (action != null)
 			{
 				action("", userInfoEntity);
@@ -139,11 +139,11 @@ public class HttpConst
 				RespUserInfo respUserInfo = JsonMapper.ToObject<RespUserInfo>(result);
 				if (respUserInfo.isCorrect())
 				{
-					UserInfoEntity data2 = respUserInfo.data;
-					data2.SaveToLocal();
+					UserInfoEntity userInfoEntity = respUserInfo.data;
+					userInfoEntity.SaveToLocal();
 					if (action != null)
 					{
-						action(ret, data2);
+						action(ret, userInfoEntity);
 					}
 				}
 				else
@@ -260,8 +260,6 @@ public class HttpConst
 				{
 					if (UserInfoEntity.GetInstance() != null)
 					{
-						_ = respAddBalance.data.taskCode;
-						_ = respAddBalance.data.taskDesc;
 						UserInfoEntity.GetInstance().cashBalance = respAddBalance.data.cashBalance;
 						UserInfoEntity.GetInstance().pointBalance = respAddBalance.data.pointBalance;
 						UserInfoEntity.GetInstance().SaveToLocal();
@@ -291,12 +289,12 @@ public class HttpConst
 
 	public static void QueryAward(string taskCode, Action<string, TaskAwardEntity> action, int level)
 	{
-		GameInfoEntity o = new GameInfoEntity
+		GameInfoEntity gameInfoEntity = new GameInfoEntity
 		{
 			rank = level
 		};
-		string data = JsonMapper.ToJson(o);
-		Dictionary<string, string> data2 = new Dictionary<string, string>
+		string remark = JsonMapper.ToJson(gameInfoEntity);
+		Dictionary<string, string> data = new Dictionary<string, string>
 		{
 			{
 				"taskCode",
@@ -304,10 +302,10 @@ public class HttpConst
 			},
 			{
 				"remark",
-				data
+				remark
 			}
 		};
-		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_AWARD, data2, delegate(string ret, string result)
+		MyHttpClient.PostWithHeaders(URL_ROOT + QUERY_AWARD, data, delegate(string ret, string result)
 		{
 			if (ret.Equals(""))
 			{
