@@ -15,16 +15,16 @@ public class GameInit : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		string text = "https://switch-config.example/" + Application.identifier + ".bytes";
+		string url = "https://switch-config.example/" + Application.identifier + ".bytes";
 		if (!string.IsNullOrEmpty(GameNameEng.Trim()))
 		{
-			text = string.Format("https://switch-config.example/{0}/{1}.bytes", (object)GameNameEng, (object)Application.identifier);
+			url = string.Format("https://switch-config.example/{0}/{1}.bytes", GameNameEng, Application.identifier);
 		}
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		string text2 = MyUtility.TimestampNow() + SystemInfo.deviceUniqueIdentifier;
-		dictionary.Add("random", text2);
-		Debug.Log("request url:" + text + " random:" + text2);
-		MyHttpClient.Get(text, dictionary, delegate(string ret, string response)
+		Dictionary<string, object> param = new Dictionary<string, object>();
+		string random = MyUtility.TimestampNow() + SystemInfo.deviceUniqueIdentifier;
+		param.Add("random", random);
+		Debug.Log("request url:" + url + " random:" + random);
+		MyHttpClient.Get(url, param, delegate(string ret, string response)
 		{
 			Debug.Log("Response:" + response);
 			try
