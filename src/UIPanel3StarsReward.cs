@@ -31,11 +31,11 @@ public class UIPanel3StarsReward : UIPanelBase
 
     public void ClickGet()
     {
-        ADManager.ShowRewardVideo("", 0, "", new System.Action<int,string>((int i, string s) =>
+        ADManager.ShowRewardVideo("", 0, "", (i, s) =>
         {
             UserData.AddTotalScore(numReward);
             UserData.SetGet3Stars(PlayerPrefs.GetInt("OpenLevel", 1));
             CloseAndDestoryUI();
-        }));
+        });
     }
 }

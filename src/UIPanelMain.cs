@@ -36,8 +36,7 @@ public class UIPanelMain : MonoBehaviour
         }
         else
         {
-            System.DateTime dateTime = System.DateTime.MinValue;
-            return dateTime.ToString();
+            return System.DateTime.MinValue.ToString();
         }
     }
 

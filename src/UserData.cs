@@ -18,7 +18,6 @@ public class UserData
     /// </summary>
     public static void AddLevelScore(int level, int score)
     {
-        var temp = GetLevelScore(level);
         // Replaces any earlier score for the level rather than adding to it.
         PlayerPrefs.SetInt("LEVEL_SCORE_" + level, score);
     }
