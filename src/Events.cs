@@ -153,9 +153,9 @@ public class Events
     public static string Gold_exchange_click = "Gold_exchange_click";//金币兑换点击	=
     public static string Exchange_mall_display = "Exchange_mall_display";//	补偿页展示时	=
     #endregion
-    #region   广观总点位  
+    #region   广告总点位  
     // 头条
-    public static string TT_open_ad = "TT_open_ad";//开屏广观	
+    public static string TT_open_ad = "TT_open_ad";//开屏广告	
     /// <summary>
     /// Reward and fullscreen names in this region each come with a _complete partner, while the
     /// open-ad names have none.
@@ -165,14 +165,14 @@ public class Events
     public static string TT_fullscreen_video = "TT_fullscreen_video";//全屏视频	
     public static string TT_fullscreen_video_complete = "TT_fullscreen_video_complete";
     // 广点通2
-    public static string GDT_open_ad = "GDT_open_ad";//开屏广观
+    public static string GDT_open_ad = "GDT_open_ad";//开屏广告
     public static string GDT_reward_video = "GDT_reward_video";//激励视频
     public static string GDT_reward_video_complete = "GDT_reward_video_complete";
     public static string GDT_fullscreen_video = "GDT_fullscreen_video";//全屏视频
     public static string GDT_fullscreen_video_complete = "GDT_fullscreen_video_complete";
 
     // 首头条3.0
-    public static string Open_ad = "Open_ad";//开屏广观	
+    public static string Open_ad = "Open_ad";//开屏广告	
     public static string Reward_video = "Reward_video";//激励视频
     public static string Reward_video_complete = "Reward_video_complete";
     public static string Fullscreen_video = "Fullscreen_video";//全屏视频	
